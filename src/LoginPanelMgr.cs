@@ -54,7 +54,7 @@ public class LoginPanelMgr : UIPanelBase {
 
         // The seven-day panel is opened only when the other delayed panel is not, so at most one
         // popup is queued here.
-        if (UImgr.instance.beHasShowBanHao && UImgr.instance.isShowBanHao)
+        if (!UImgr.instance.beHasShowBanHao && UImgr.instance.isShowBanHao)
         {
             UImgr.instance.beHasShowBanHao = true;
             StartCoroutine(SetDelayShowBanHaoPanel());

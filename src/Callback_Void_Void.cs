@@ -1,0 +1,4 @@
+/// <summary>
+/// 无参数无返回值的回调
+/// </summary>
+public delegate void Callback_Void_Void();
