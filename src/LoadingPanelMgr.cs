@@ -110,6 +110,8 @@ public class LoadingPanelMgr : UIPanelBase {
                 schduleImage.sizeDelta = new Vector2(percent * originSchduleWidth, schduleImage.rect.height);
                 yield return new WaitForEndOfFrame();
             }
+            // Once the bar has caught up, a frame must pass before the load reports more progress.
+            yield return new WaitForEndOfFrame();
         }
         int temprogress2 = 100;
         while (displayprogress < temprogress2) {

@@ -193,8 +193,8 @@ public class LoginPanelMgr : UIPanelBase {
     /// </summary>
     public void Set360LoginFunc()
     {
-        // Each press adds another handler and none is removed, so repeated presses make the
-        // success handler run several times.
+        // Removed before it is added, so repeated presses keep one handler.
+        LJoymeng.OnChannelLoginListener -= Set360LoginSuccess;
         LJoymeng.OnChannelLoginListener += Set360LoginSuccess;
         LSDKManager.Instance.sdkInstance.Login();
     }
@@ -218,6 +218,7 @@ public class LoginPanelMgr : UIPanelBase {
     public void SetAnZhiLoginFunc()
     {
       
+       LJoymeng.OnChannelLoginListener -= SetAnZhiLoginSuccess;
        LJoymeng.OnChannelLoginListener += SetAnZhiLoginSuccess;
        LSDKManager.Instance.sdkInstance.Login();
     }

@@ -50,6 +50,8 @@ public class MenuFunc : MonoBehaviour
             for (int i = 0; i < transform.childCount; i++)
             {
                 Transform child = transform.GetChild(i);
+                // Stops a collapse still running, so its OnComplete does not hide the opened child.
+                child.DOKill();
                 child.localScale = Vector3.one;
                 // Child i moves to (i+1)*65, e.g. the third child ends at x=195.
                 child.DOLocalMoveX((i + 1) * moveOffsetY, 0.3f);

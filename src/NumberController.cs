@@ -94,10 +94,10 @@ public class NumberController : MonoBehaviour {
     {
         int temprandom = Random.Range(0, 10);
         // Each digit is 50 units tall, so a strip offset by 450 shows digit 9; a random start of 3
-        // begins at +150 and loops to +300.
+        // begins at +150 and rolls up to +450 before it loops.
         numberparent.transform.localPosition = new Vector3(numberparent.transform.localPosition.x, originPosY + temprandom * 50, numberparent.transform.localPosition.z);
         // SetUpdate(true) uses unscaled time so rolling continues while the game is paused.
-        numberparent.DOLocalMoveY(originPosY + 450 - temprandom * 50, intervalTime).SetUpdate(true).SetLoops(-1, LoopType.Restart);
+        numberparent.DOLocalMoveY(originPosY + 450, intervalTime).SetUpdate(true).SetLoops(-1, LoopType.Restart);
     }
     /// <summary>
     /// 每位滑动，最终会滑动到第一个是0-10的值 ，每位都要加450
@@ -107,6 +107,8 @@ public class NumberController : MonoBehaviour {
     {
         // Kills the endless loop started for this strip before the final roll.
         numberparent.DOKill();
+        // Read now: the flag is set for the last digit while the digit before it is still rolling.
+        bool isfinal = isFinalState;
         numberparent.transform.localPosition = new Vector3(numberparent.transform.localPosition.x, originPosY, numberparent.transform.localPosition.z);
         numberparent.DOLocalMoveY(originPosY + 450, intervalTime).SetUpdate(true).OnComplete(() =>
         {
@@ -115,7 +117,7 @@ public class NumberController : MonoBehaviour {
             numberparent.DOLocalMoveY(originPosY + bitnumber * 50, intervalTime).SetUpdate(true).OnComplete(() =>
             {
                 //最后的回调
-                if (isFinalState)
+                if (isfinal)
                 {
                     isFinalState = false;
                    SuccessPanel.instance.SetShowAccountData();
@@ -142,13 +144,13 @@ public class NumberController : MonoBehaviour {
     IEnumerator SetDelaySlideNumber()
     {
         bool judgefirstbitiszero = false;
-        // Leading zeros are skipped so no strips show for them; a target of 0 shows nothing and
-        // never sets the final state.
+        // Leading zeros are skipped so no strips show for them; the last digit always shows, so a
+        // target of 0 rolls to a single 0.
         for (int i = 0; i < eachBitNums.Length; i++)
         {
             if (!judgefirstbitiszero)
             {
-                if (eachBitNums[i]==0)
+                if (eachBitNums[i]==0 && i < eachBitNums.Length - 1)
                 {
                     continue;
                 }
@@ -169,7 +171,7 @@ public class NumberController : MonoBehaviour {
                     {
                         isFinalState = true;
                     }
-                    numberPanel.transform.DOScale(new Vector3(3f, 3f, 1f), 0.2f).SetLoops(1, LoopType.Yoyo).SetUpdate(true);
+                    numberPanel.transform.DOScale(new Vector3(3f, 3f, 1f), 0.2f).SetLoops(2, LoopType.Yoyo).SetUpdate(true);
                     SetSlideNumber(numberParents[i], eachBitNums[i]);
                     yield return new WaitForSeconds(intervalTime);
                 }
@@ -179,7 +181,10 @@ public class NumberController : MonoBehaviour {
                 if (i == eachBitNums.Length - 1)
                 {
                     isFinalState = true;
-                    numberPanel.transform.DOScale(new Vector3(1.5f, 1.5f, 1f), 0.2f).SetLoops(1, LoopType.Yoyo);
+                    // A short number's first pulse is still running; it is finished first so this
+                    // pulse starts from, and returns to, the panel's own size.
+                    numberPanel.transform.DOKill(true);
+                    numberPanel.transform.DOScale(new Vector3(1.5f, 1.5f, 1f), 0.2f).SetLoops(2, LoopType.Yoyo);
                 }
                  
                 SetSlideNumber(numberParents[i], eachBitNums[i]);

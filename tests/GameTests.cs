@@ -57,7 +57,7 @@ public class GameTests
         int calls = 0;
         LoadingPanelMgr.loadingCallBack = () => calls++;
         Time.timeScale = 0f;
-        Press("LoadingPanelMgr.SetOpenSelf Fight");
+        Assert.True(System.Threading.Tasks.Task.Run(() => Press("LoadingPanelMgr.SetOpenSelf Fight")).Wait(5000), "the load loop never yields a frame");
         LoadingPanelMgr first = LoadingPanelMgr.instance;
         var steps = new List<int>();
         for (int i = 0; i < 100 && LoadingPanelMgr.instance != null; i++)
@@ -248,12 +248,21 @@ public class GameTests
         account.SetActive(false);
         Engine.Advance(2f);
         Assert.False(account.activeSelf);
+        Assert.Equal(1f, counter.numberPanel.transform.localScale.x, 2);
         Assert.False(counter.numberObjs[0].activeSelf);
         for (int i = 1; i < 8; i++)
         {
             Assert.True(counter.numberObjs[i].activeSelf);
             Assert.Equal(450f, counter.numberParents[i].localPosition.y, 1);
         }
+
+        Press("NumberController.SetTargetNumber 0");
+        Engine.Advance(1f);
+        Assert.True(account.activeSelf);
+        Assert.True(counter.numberObjs[7].activeSelf);
+        Press("NumberController.SetTargetNumber 42");
+        Engine.Advance(1f);
+        Assert.Equal(1f, counter.numberPanel.transform.localScale.x, 2);
     }
 
     [Fact]

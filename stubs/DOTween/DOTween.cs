@@ -50,7 +50,21 @@ namespace DG.Tweening
             return this;
         }
 
-        internal static void Kill(Transform target) { running.RemoveAll(t => ReferenceEquals(t.target, target)); }
+        internal static void Kill(Transform target, bool complete)
+        {
+            foreach (Tweener t in running.Where(t => ReferenceEquals(t.target, target)).ToList())
+            {
+                if (complete) t.End();
+                else running.Remove(t);
+            }
+        }
+
+        void End()
+        {
+            apply(loopType == LoopType.Yoyo && loops % 2 == 0 ? 0f : 1f);
+            running.Remove(this);
+            onComplete?.Invoke();
+        }
 
         static void Update()
         {
@@ -60,16 +74,13 @@ namespace DG.Tweening
                 if (!running.Contains(t)) continue;
                 t.elapsed += t.unscaled ? Time.unscaledDeltaTime : Time.deltaTime;
                 float done = t.elapsed / t.duration;
-                bool yoyo = t.loopType == LoopType.Yoyo;
                 if (t.loops >= 0 && done >= t.loops - 0.0001f)
                 {
-                    t.apply(yoyo && t.loops % 2 == 0 ? 0f : 1f);
-                    running.Remove(t);
-                    t.onComplete?.Invoke();
+                    t.End();
                     continue;
                 }
                 int loop = (int)done;
-                t.apply(yoyo && loop % 2 == 1 ? 1f - (done - loop) : done - loop);
+                t.apply(t.loopType == LoopType.Yoyo && loop % 2 == 1 ? 1f - (done - loop) : done - loop);
             }
         }
     }
@@ -95,7 +106,7 @@ namespace DG.Tweening
                 from.x + (endValue.x - from.x) * k, from.y + (endValue.y - from.y) * k, from.z + (endValue.z - from.z) * k));
         }
 
-        /// <summary>Stops the target's tweens without completing them.</summary>
-        public static void DOKill(this Transform target) { Tweener.Kill(target); }
+        /// <summary>Stops the target's tweens; with complete, first sets each to its end value and runs its OnComplete.</summary>
+        public static void DOKill(this Transform target, bool complete = false) { Tweener.Kill(target, complete); }
     }
 }

@@ -3,7 +3,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -38,7 +37,11 @@ namespace UnityEngine
                 foreach (Coroutine c in coroutines.ToList()) if (!c.done && c.ready()) c.Step();
                 coroutines.RemoveAll(c => c.done);
                 onFrame?.Invoke();
-                foreach (AsyncOperation op in loads.ToList()) if (op.progress >= 0.9f && op.allowSceneActivation) op.Finish();
+                foreach (AsyncOperation op in loads.ToList())
+                {
+                    op.elapsed += frameTime;
+                    if (op.progress >= 0.9f && op.allowSceneActivation) op.Finish();
+                }
             }
         }
 
@@ -127,17 +130,17 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    /// <summary>A scene load: progress climbs to 0.9 with real time, then waits for allowSceneActivation.</summary>
+    /// <summary>A scene load: progress climbs to 0.9 as frames pass, then waits for allowSceneActivation.</summary>
     public class AsyncOperation
     {
         const float loadSeconds = 0.1f;
-        readonly Stopwatch clock = Stopwatch.StartNew();
+        internal float elapsed;
         internal string sceneName;
         public bool allowSceneActivation = true;
         public bool isDone { get; private set; }
         public float progress
         {
-            get { return isDone ? 1f : Math.Min(0.9f, (float)clock.Elapsed.TotalSeconds / loadSeconds * 0.9f); }
+            get { return isDone ? 1f : Math.Min(0.9f, elapsed / loadSeconds * 0.9f); }
         }
 
         internal void Finish()
