@@ -91,8 +91,7 @@ public class LoadingPanelMgr : UIPanelBase {
         int displayprogress = 0;
         float percent = 0f;
 
-        AsyncOperation asyncoperation = new AsyncOperation();
-        asyncoperation = Application.LoadLevelAsync(scenename);
+        AsyncOperation asyncoperation = Application.LoadLevelAsync(scenename);
         // Activation is held back so the bar can finish animating to 100% before the scene
         // switches.
         asyncoperation.allowSceneActivation = false;
@@ -113,8 +112,7 @@ public class LoadingPanelMgr : UIPanelBase {
             // Once the bar has caught up, a frame must pass before the load reports more progress.
             yield return new WaitForEndOfFrame();
         }
-        int temprogress2 = 100;
-        while (displayprogress < temprogress2) {
+        while (displayprogress < 100) {
             displayprogress += loadSpeed;
             schduleText.text = "加载中 " + displayprogress.ToString() + "%";
             percent = displayprogress / 100f;
