@@ -13,7 +13,7 @@ public class MenuFunc : MonoBehaviour
     private Image setImg;
     public Image audioImg;
     public bool btnMenuIsClose = true;
-    private float moveOffsetY = 65f;
+    private float moveOffsetX = 65f;
     private void Start()
     {
         setImg = GetComponent<Image>();
@@ -54,7 +54,7 @@ public class MenuFunc : MonoBehaviour
                 child.DOKill();
                 child.localScale = Vector3.one;
                 // Child i moves to (i+1)*65, e.g. the third child ends at x=195.
-                child.DOLocalMoveX((i + 1) * moveOffsetY, 0.3f);
+                child.DOLocalMoveX((i + 1) * moveOffsetX, 0.3f);
             }
         }
         else
@@ -139,8 +139,8 @@ public class MenuFunc : MonoBehaviour
     //关于
     public void SetAbout()
     {
-        string a = LPayment.Instance.paySDK.GetAbout();
-        AboutPanel.SetOpenSelf(a);
+        string about = LPayment.Instance.paySDK.GetAbout();
+        AboutPanel.SetOpenSelf(about);
     }
     //兑换码
     public void SetCDK()
